@@ -37,27 +37,26 @@ public class Spawner : MonoBehaviour
 
             yield return new WaitForSeconds(Random.Range(ogreHurt[type].GetComponent<BasicProjectile>().spawnTimeMin, ogreHurt[type].GetComponent<BasicProjectile>().spawnTimeMax)* game.superGame.spawnTimeMultiplier);
 
-            GameObject o1 = Instantiate(ogreHurt[type]);
+            GameObject projectile = Instantiate(ogreHurt[type]);
 
-            BasicProjectile bp = o1.GetComponent<BasicProjectile>();
+            BasicProjectile bp = projectile.GetComponent<BasicProjectile>();
 
             int fromSides = Random.Range(0, 2);
 
             if (!bp.onlyFromSides && fromSides == 0)
             {
 
-                int v = Random.Range(0, 2) == 0 ? -1 : 1;
-                float zVal = Random.Range(-16.5f, 16.5f);
-                float xVal = (v) * 9.5f;
-                o1.transform.position = new Vector3(zVal, xVal, 0f);
+                float yVal = (Random.Range(0, 2) == 0 ? -1 : 1) * 9.5f;
+                float xVal = Random.Range(-16.5f, 16.5f);
+                projectile.transform.position = new Vector3(xVal, yVal, 0f);
 
             }
             else
             {
 
-                float xVal = ((Random.Range(0, 2) == 0 ? -1 : 1) * 16.5f);
-                float zVal = Random.Range(-9.5f, 9.5f);
-                o1.transform.position = new Vector3(xVal, zVal, 0f);
+                float xVal = (Random.Range(0, 2) == 0 ? -1 : 1) * 16.5f;
+                float yVal = Random.Range(-9.5f, 9.5f);
+                projectile.transform.position = new Vector3(xVal, yVal, 0f);
 
             }
 
@@ -80,9 +79,9 @@ public class Spawner : MonoBehaviour
 
             yield return new WaitForSeconds(Random.Range(ogreStatus[type].GetComponent<BasicProjectile>().spawnTimeMin, ogreStatus[type].GetComponent<BasicProjectile>().spawnTimeMax)* game.superGame.spawnTimeMultiplier);
 
-            GameObject o1 = Instantiate(ogreStatus[type]);
+            GameObject projectile = Instantiate(ogreStatus[type]);
 
-            BasicProjectile bp = o1.GetComponent<BasicProjectile>();
+            BasicProjectile bp = projectile.GetComponent<BasicProjectile>();
 
 
             int fromSides = Random.Range(0, 2);
@@ -90,18 +89,17 @@ public class Spawner : MonoBehaviour
             if (!bp.onlyFromSides && fromSides == 0)
             {
 
-                int v = Random.Range(0, 2) == 0 ? -1 : 1;
-                float zVal = Random.Range(-16.5f, 16.5f);
-                float xVal = (v) * 9.5f;
-                o1.transform.position = new Vector3(zVal, xVal, 0f);
+                float yVal = (Random.Range(0, 2) == 0 ? -1 : 1) * 9.5f;
+                float xVal = Random.Range(-16.5f, 16.5f);
+                projectile.transform.position = new Vector3(xVal, yVal, 0f);
 
             }
             else
             {
 
-                float xVal = ((Random.Range(0, 2) == 0 ? -1 : 1) * 16.5f);
-                float zVal = Random.Range(-9.5f, 9.5f);
-                o1.transform.position = new Vector3(xVal, zVal, 0f);
+                float xVal = (Random.Range(0, 2) == 0 ? -1 : 1) * 16.5f;
+                float yVal = Random.Range(-9.5f, 9.5f);
+                projectile.transform.position = new Vector3(xVal, yVal, 0f);
 
             }
 
