@@ -31,7 +31,6 @@ public class Spawner : MonoBehaviour
             }
 
             game.numHurtSpawned++;
-            game.numHurtSpawned++;
 
             int type = Random.Range(0, hurtLen);
 
