@@ -47,11 +47,11 @@ public class Manager : MonoBehaviour
         return statuses[s];
     }
 
-    public void changeHP(int x)
+    public void changeHP(int damage)
     {
 
-        hp = Mathf.Min(hp - x, maxHP);
-        HI.UpdateActiveOrbiters(hp, maxHP, (x > 0));
+        hp = Mathf.Min(hp - damage, maxHP);
+        HI.UpdateActiveOrbiters(hp, maxHP, (damage > 0));
         if (hp <= 0)
         {
             superGame.UpdateScore(score);

@@ -11,7 +11,7 @@ public class SuperManager : MonoBehaviour
     public int highScore;
     public int lastScore;
 
-    AudioSource a;
+    AudioSource audioSource;
 
     public int difficulty = 1;
     public int unlocked = 1;
@@ -30,7 +30,7 @@ public class SuperManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        a = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         DontDestroyOnLoad(this);
         if (!exists)
         {
@@ -46,20 +46,20 @@ public class SuperManager : MonoBehaviour
     }
 
     public void CheckHunzvi(){
-        GameObject g = GameObject.Find("Heart");
+        GameObject heart = GameObject.Find("Heart");
         if(hunzvi){
-            g.transform.GetChild(0).gameObject.SetActive(true);
-            g.transform.GetChild(1).gameObject.SetActive(false);
+            heart.transform.GetChild(0).gameObject.SetActive(true);
+            heart.transform.GetChild(1).gameObject.SetActive(false);
         } else{
-            g.transform.GetChild(0).gameObject.SetActive(false);
-            g.transform.GetChild(1).gameObject.SetActive(true);
+            heart.transform.GetChild(0).gameObject.SetActive(false);
+            heart.transform.GetChild(1).gameObject.SetActive(true);
         }
 
     }
 
-    public void UpdateScore(int x)
+    public void UpdateScore(int score)
     {
-        lastScore = x;
+        lastScore = score;
         highScore = Mathf.Max(lastScore, highScore);
         if (difficulty == 1 && lastScore >= 250 && unlocked == 1)
         {
@@ -167,7 +167,7 @@ public class SuperManager : MonoBehaviour
 
     public void PlaySound(AudioClip[] c)
     {
-        a.PlayOneShot(c[Random.Range(0, c.Length)]);
+        audioSource.PlayOneShot(c[Random.Range(0, c.Length)]);
     }
 
 }
