@@ -4,7 +4,7 @@ public class RotateThings : MonoBehaviour
 {
 
     public float speed = 3f;
-    public Vector3 v3 = new Vector3(0f, 0f, 1f);
+    public Vector3 v3 = Vector3.forward;
 
     public bool stabilize;
 
